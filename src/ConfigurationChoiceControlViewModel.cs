@@ -215,7 +215,7 @@ namespace EvtaRix
         /// </summary>
         public void VolumeConversionSettingsClicked()
         {
-
+            ChoiceMadeExecute("Volume");
         }
         #endregion
 
@@ -230,7 +230,7 @@ namespace EvtaRix
         /// </summary>
         public void ConnectionSettingsClicked()
         {
-
+            ChoiceMadeExecute("Connection");
         }
         #endregion
 
