@@ -114,7 +114,8 @@ namespace EvtaRix
             String IPFlavor = ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value;
             String IDFlavor = GlobalVars.INIHandler.Ident;
             _IP = IPFlavor;
-            _ID = IDFlavor;
+            // The ident is stored as "ASL_" + ID, so the prefix is dropped here; Done adds it again.
+            _ID = IDFlavor != null && IDFlavor.StartsWith("ASL_") ? IDFlavor.Substring(4) : IDFlavor;
             if (_IP == null)
             {
                 _useIP = false;

@@ -166,6 +166,7 @@ namespace EvtaRix
             if (UseStaticIP)
             {
                 GlobalVars.INIHandler.Ident = null;
+                GlobalVars.INIHandler.WriteFull();
             }
             else
             {

@@ -55,6 +55,11 @@ namespace EvtaRix
             set
             {
                 _selectedCondition = value;
+
+                // Saved at once as the condition's number, like the settings of the first screen.
+                config.AppSettings.Settings["Conditions"].Value = value.ToString();
+                config.Save(ConfigurationSaveMode.Modified);
+                ConfigurationManager.RefreshSection("appSettings");
             }
         }
 
@@ -122,8 +127,8 @@ namespace EvtaRix
         /// </summary>
         public void DecisionExecute(object sender)
         {
-            // A changed condition is only written to the console; this method does not update
-            // config.
+            // The SelectedCondition setter has already saved the condition; a change is also
+            // written to the console.
             if ((ushort)originalConversion != _selectedCondition)
             {
                 // changed - record change
