@@ -28,11 +28,11 @@ namespace EvtaRix.Tests
 
         public string Folder { get; }
 
-        public ConnectorFolder(string[] ini = null, string appSettings = "")
+        public ConnectorFolder(string appSettings = "")
         {
             Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(Folder);
-            File.WriteAllLines(PathOf("config.ini"), ini ?? SampleIni);
+            File.WriteAllLines(PathOf("config.ini"), SampleIni);
             File.WriteAllText(PathOf("ZENDADORConnector.exe"), "");
             File.WriteAllText(PathOf("ZENDADORConnector.exe.config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings>" + appSettings + "</appSettings></configuration>");

@@ -29,6 +29,9 @@ namespace EvtaRix.Tests
                     "(_ini_asl5000)",
                     "asl_ipaddr_str=192.0.2.10",
                 }, File.ReadAllLines(folder.PathOf("config.ini")));
+
+                ini.Ident = "ASL_8";
+                Assert.Equal("ASL_8", ini.Modules["(_ini_asl5000)"].Variables["asl_ident_str"].Value);
             }
         }
 

@@ -21,7 +21,7 @@ namespace EvtaRix.Tests
         [Fact]
         public void ConfigurationChoiceLoadsSavesAndChooses()
         {
-            using (ConnectorFolder folder = new ConnectorFolder(null,
+            using (ConnectorFolder folder = new ConnectorFolder(
                 "<add key=\"ManikinPresent\" value=\"True\" /><add key=\"ShowAllWaveforms\" value=\"False\" />"))
             {
                 folder.LoadGlobalIni();
@@ -122,7 +122,7 @@ namespace EvtaRix.Tests
         [Fact]
         public void VolumeConversionLoadsAndSavesTheCondition()
         {
-            using (ConnectorFolder folder = new ConnectorFolder(null, "<add key=\"Conditions\" value=\"2\" />"))
+            using (ConnectorFolder folder = new ConnectorFolder("<add key=\"Conditions\" value=\"2\" />"))
             {
                 folder.LoadGlobalIni();
                 VolumeConversionControlViewModel vm = new VolumeConversionControlViewModel();
