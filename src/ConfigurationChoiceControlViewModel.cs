@@ -124,8 +124,11 @@ namespace EvtaRix
         {
             // Same registry lookup as VolumeConversionControlViewModel: it throws if the key or
             // "Path" is missing, and the path must end with a backslash.
-            string installPath = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\ZENDADORConnector.exe")
-                                   .GetValue("Path").ToString();
+            string installPath;
+            using (RegistryKey appPathsKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\ZENDADORConnector.exe"))
+            {
+                installPath = appPathsKey.GetValue("Path").ToString();
+            }
             string exePath = $@"{installPath}ZENDADORConnector.exe";
 
 

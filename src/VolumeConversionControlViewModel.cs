@@ -87,8 +87,11 @@ namespace EvtaRix
 
             // A missing App Paths key or "Path" value throws here. The path is joined with no
             // separator, so it must end with a backslash.
-            string installPath = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\ZENDADORConnector.exe")
-                .GetValue("Path").ToString();
+            string installPath;
+            using (RegistryKey appPathsKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\ZENDADORConnector.exe"))
+            {
+                installPath = appPathsKey.GetValue("Path").ToString();
+            }
             string exePath = $@"{installPath}ZENDADORConnector.exe";
 
 
