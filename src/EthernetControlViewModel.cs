@@ -116,9 +116,10 @@ namespace EvtaRix
             _IP = IPFlavor;
             // The ident is stored as "ASL_" + ID, so the prefix is dropped here; Done adds it again.
             _ID = IDFlavor != null && IDFlavor.StartsWith("ASL_") ? IDFlavor.Substring(4) : IDFlavor;
-            if (_IP == null)
+            // A real stored address means the unit was last set up by IP; Done by ID stores 0.0.0.0.
+            if (_IP != null && _IP != "0.0.0.0")
             {
-                _useIP = false;
+                _useIP = true;
             }
             CreateDecisionCommand();
             CreateBackCommand();

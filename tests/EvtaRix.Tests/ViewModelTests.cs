@@ -80,6 +80,10 @@ namespace EvtaRix.Tests
                 EthernetControlViewModel vm = new EthernetControlViewModel();
                 Assert.Equal("192.0.2.10", vm.IP);
                 Assert.Equal("7", vm.ID);
+                Assert.True(vm.UseIP);
+
+                folder.LoadGlobalIni().Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value = "0.0.0.0";
+                Assert.False(new EthernetControlViewModel().UseIP);
             }
         }
 
