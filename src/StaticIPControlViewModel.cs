@@ -219,9 +219,8 @@ namespace EvtaRix
             Directory.CreateDirectory(tempFolderPath);
             ZipFile.ExtractToDirectory(zipfilepath, tempFolderPath);
             string IPSet = "";
-            // Captures the value between "my_ip=" and a CRLF directly followed by "netmask". With
-            // other line endings or another line order, currIP stays empty.
-            Regex myIP = new Regex("my_ip=(?<currIP>.+)\r\nnetmask");
+            // Captures the value after "my_ip=" up to the line end, whatever the line endings or order.
+            Regex myIP = new Regex("my_ip=(?<currIP>[^\r\n]+)");
             Match recp;
             try
             {

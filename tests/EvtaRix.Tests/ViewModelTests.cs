@@ -100,12 +100,13 @@ namespace EvtaRix.Tests
             }
         }
 
-        [Fact]
-        public void StaticIPRewritesLungZip()
+        [Theory]
+        [InlineData("my_ip=192.0.2.10\r\nnetmask=255.255.255.0\r\ngateway=192.0.2.1\r\n")]
+        [InlineData("my_ip=192.0.2.10\ngateway=192.0.2.1\nnetmask=255.255.255.0\n")]
+        public void StaticIPRewritesLungZip(string cfg)
         {
             using (ConnectorFolder folder = new ConnectorFolder())
             {
-                string cfg = "my_ip=192.0.2.10\r\nnetmask=255.255.255.0\r\ngateway=192.0.2.1\r\n";
                 Directory.CreateDirectory(folder.PathOf("zip"));
                 File.WriteAllText(Path.Combine(folder.PathOf("zip"), "WATTCP.CFG"), cfg);
                 ZipFile.CreateFromDirectory(folder.PathOf("zip"), folder.PathOf("lung.zip"));
