@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Input;
-using ZENDADORFileHandler;
 
 namespace EvtaRix
 {
@@ -125,14 +124,14 @@ namespace EvtaRix
             // A stand-alone flag of "1" wins over the port setting, and a serial_comm_port of "9"
             // means Ethernet. With neither, the index is 2 and both image keys keep their grayed
             // defaults.
-            if (((ConfigHandler)GlobalVars.INIHandler).Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value == "1")
+            if (GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value == "1")
             {
                 // Stand alone selected
                 _selectedIndex = 0;
                 _standalonebuttonimagesrc = "standalone";
                 _ethernetbuttonimagesrc = "langrayed";
             }
-            else if (((ConfigHandler)GlobalVars.INIHandler).Modules["(_ini_computer)"].Variables["serial_comm_port"].Value == "9")
+            else if (GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["serial_comm_port"].Value == "9")
             {
                 // Ethernet selected
                 _selectedIndex = 1;

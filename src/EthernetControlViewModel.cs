@@ -111,11 +111,10 @@ namespace EvtaRix
         {
             // Both the stored address and the stored ident are loaded, so either field shows the
             // saved value when the user switches mode.
-            String IPFlavor = ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value;
-            String IDFlavor = GlobalVars.INIHandler.Ident;
-            _IP = IPFlavor;
+            _IP = GlobalVars.INIHandler.Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value;
+            String ident = GlobalVars.INIHandler.Ident;
             // The ident is stored as "ASL_" + ID, so the prefix is dropped here; Done adds it again.
-            _ID = IDFlavor != null && IDFlavor.StartsWith("ASL_") ? IDFlavor.Substring(4) : IDFlavor;
+            _ID = ident != null && ident.StartsWith("ASL_") ? ident.Substring(4) : ident;
             // A real stored address means the unit was last set up by IP; Done by ID stores 0.0.0.0.
             if (_IP != null && _IP != "0.0.0.0")
             {
@@ -140,20 +139,20 @@ namespace EvtaRix
         /// <param name="sender"></param>
         public void DecisionExecute(Object sender)
         {
-            ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_computer)"].Variables["serial_comm_port"].Value = "9";
-            ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value = "0";
+            GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["serial_comm_port"].Value = "9";
+            GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value = "0";
             if (UseIP)
             {
-                ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value = IP;
+                GlobalVars.INIHandler.Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value = IP;
                 GlobalVars.INIHandler.Ident = null;
             }
             else
             {
-                ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value = "0.0.0.0";
+                GlobalVars.INIHandler.Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value = "0.0.0.0";
                 // The ident is stored with a prefix, so ID "7" is saved as "ASL_7".
                 GlobalVars.INIHandler.Ident = "ASL_"+ID;
             }
-            ((INIConfigHandler)GlobalVars.INIHandler).WriteFull();
+            GlobalVars.INIHandler.WriteFull();
             ((System.Windows.Window)sender).Close();
         }
         private void CreateBackCommand()

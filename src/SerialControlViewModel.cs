@@ -86,8 +86,7 @@ namespace EvtaRix
         #region Constructors
         public SerialControlViewModel()
         {
-            String COMFlavor = ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_computer)"].Variables["serial_comm_port"].Value;
-            _COM = COMFlavor;
+            _COM = GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["serial_comm_port"].Value;
             CreateDecisionCommand();
             CreateBackCommand();
         }
@@ -106,9 +105,9 @@ namespace EvtaRix
         /// </summary>
         public void DecisionExecute(Object sender)
         {
-            ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_computer)"].Variables["serial_comm_port"].Value = _COM;
-            ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value = "0";
-            ((INIConfigHandler)GlobalVars.INIHandler).WriteFull();
+            GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["serial_comm_port"].Value = _COM;
+            GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value = "0";
+            GlobalVars.INIHandler.WriteFull();
             ((System.Windows.Window)sender).Close();
         }
 

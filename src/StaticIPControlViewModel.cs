@@ -121,10 +121,8 @@ namespace EvtaRix
         /// </summary>
         public StaticIPControlViewModel()
         {
-            String IPFlavor = ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value;
-            String IDFlavor = GlobalVars.INIHandler.Ident;
-            _StaticIP = IPFlavor;
-            _ID = IDFlavor;
+            _StaticIP = GlobalVars.INIHandler.Modules["(_ini_asl5000)"].Variables["asl_ipaddr_str"].Value;
+            _ID = GlobalVars.INIHandler.Ident;
             
             // A missing ident means the unit was last set up by IP address, so static mode is
             // preselected.

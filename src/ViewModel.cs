@@ -66,12 +66,12 @@ namespace EvtaRix
                 case ConfigurationChoiceControlViewModel.SelectedChoiceEnum.CONNECTION:
                     _content = new ConnectionControl();
                     ((ConnectionControlViewModel)_content.DataContext).DecisionMade += ChangeContent;
-                    OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Content"));
+                    OnPropertyChanged(new PropertyChangedEventArgs("Content"));
                     break;
                 case ConfigurationChoiceControlViewModel.SelectedChoiceEnum.VOLUME:
                     // No event is wired for volume conversion, so this control stays on screen.
                     _content = new VolumeConversionControl();
-                    OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Content"));
+                    OnPropertyChanged(new PropertyChangedEventArgs("Content"));
                     break;
             }
         }
@@ -87,16 +87,16 @@ namespace EvtaRix
                     _content = new EthernetControl();
                     ((EthernetControlViewModel)_content.DataContext).BackRequest += GoBack;
                     ((EthernetControlViewModel)_content.DataContext).ConfigureStaticIPRequest += ConfigureStaticIP;
-                    OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Content"));
+                    OnPropertyChanged(new PropertyChangedEventArgs("Content"));
                     break;
                 case 2:
                     _content = new SerialControl();
                     ((SerialControlViewModel)_content.DataContext).BackRequest += GoBack;
-                    OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Content"));
+                    OnPropertyChanged(new PropertyChangedEventArgs("Content"));
                     break;
                 case 0:
-                    ((INIConfigHandler)GlobalVars.INIHandler).Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value = "1";
-                    ((INIConfigHandler)GlobalVars.INIHandler).WriteFull();
+                    GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value = "1";
+                    GlobalVars.INIHandler.WriteFull();
                     CloseAction();
                     break;
             }
@@ -108,14 +108,14 @@ namespace EvtaRix
             // be added again.
             _content = new ConnectionControl();
             ((ConnectionControlViewModel)_content.DataContext).DecisionMade += ChangeContent;
-            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Content"));
+            OnPropertyChanged(new PropertyChangedEventArgs("Content"));
         }
 
         private void ConfigureStaticIP(Object sender, EventArgs e)
         {
             _content = new StaticIPControl();
             ((StaticIPControlViewModel)_content.DataContext).CancelRequest += CancelStaticIPConfig;
-            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Content"));
+            OnPropertyChanged(new PropertyChangedEventArgs("Content"));
         }
 
         private void CancelStaticIPConfig(Object sender, EventArgs e)
@@ -123,7 +123,7 @@ namespace EvtaRix
             _content = new EthernetControl();
             ((EthernetControlViewModel)_content.DataContext).BackRequest += GoBack;
             ((EthernetControlViewModel)_content.DataContext).ConfigureStaticIPRequest += ConfigureStaticIP;
-            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs("Content"));
+            OnPropertyChanged(new PropertyChangedEventArgs("Content"));
         }
 
     }

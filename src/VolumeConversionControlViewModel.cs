@@ -38,7 +38,7 @@ namespace EvtaRix
 
         #region Data items
         private int _selectedCondition;
-        private VolumeConversionControlViewModel.ConditionsEnum originalConversion;
+        private ConditionsEnum originalConversion;
         private Configuration config;
 
         // Controller
@@ -135,7 +135,7 @@ namespace EvtaRix
             if ((ushort)originalConversion != _selectedCondition)
             {
                 // changed - record change
-                ConditionsEnum conversion = (ConditionsEnum)((ushort)_selectedCondition);
+                ConditionsEnum conversion = (ConditionsEnum)_selectedCondition;
                 Console.WriteLine("Conversion " + conversion);
             }
 
