@@ -127,21 +127,21 @@ namespace EvtaRix
             if (GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value == "1")
             {
                 // Stand alone selected
-                _selectedIndex = 0;
+                _selectedIndex = (byte)ItemEnum.STANDALONE;
                 _standalonebuttonimagesrc = "standalone";
                 _ethernetbuttonimagesrc = "langrayed";
             }
             else if (GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["serial_comm_port"].Value == "9")
             {
                 // Ethernet selected
-                _selectedIndex = 1;
+                _selectedIndex = (byte)ItemEnum.ETHERNET;
                 _standalonebuttonimagesrc = "standalonegrayed";
                 _ethernetbuttonimagesrc = "lan";
             }
             else
             {
                 // Serial port usb or standard serial port
-                _selectedIndex = 2;
+                _selectedIndex = (byte)ItemEnum.SERIAL;
             }
 
             CreateDecisionCommand();

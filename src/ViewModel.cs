@@ -78,23 +78,22 @@ namespace EvtaRix
 
         private void ChangeContent(Object sender, EventArgs e)
         {
-            // 0 is stand-alone, 1 is Ethernet and 2 is serial. Other values leave the current
-            // content. Stand-alone saves the flag and closes the main window through CloseAction,
-            // which MainWindow sets.
+            // Other values leave the current content. Stand-alone saves the flag and closes the main
+            // window through CloseAction, which MainWindow sets.
             switch (((ConnectionControlViewModel)sender).SelectedIndex)
             {
-                case 1:
+                case (byte)ConnectionControlViewModel.ItemEnum.ETHERNET:
                     _content = new EthernetControl();
                     ((EthernetControlViewModel)_content.DataContext).BackRequest += GoBack;
                     ((EthernetControlViewModel)_content.DataContext).ConfigureStaticIPRequest += ConfigureStaticIP;
                     OnPropertyChanged(new PropertyChangedEventArgs("Content"));
                     break;
-                case 2:
+                case (byte)ConnectionControlViewModel.ItemEnum.SERIAL:
                     _content = new SerialControl();
                     ((SerialControlViewModel)_content.DataContext).BackRequest += GoBack;
                     OnPropertyChanged(new PropertyChangedEventArgs("Content"));
                     break;
-                case 0:
+                case (byte)ConnectionControlViewModel.ItemEnum.STANDALONE:
                     GlobalVars.INIHandler.Modules["(_ini_computer)"].Variables["global_stand_alone_flag"].Value = "1";
                     GlobalVars.INIHandler.WriteFull();
                     CloseAction();
