@@ -43,7 +43,7 @@ namespace EvtaRix
 
         #endregion
 
-        #region Data propoerties
+        #region Data properties
         /// <summary>
         /// Raises no PropertyChanged; ChoiceMadeExecute also sets the field directly.
         /// </summary>
@@ -86,7 +86,7 @@ namespace EvtaRix
         }
         #endregion
 
-        #region Comb properties
+        #region Command properties
         public ICommand VolumeConversionSettingsCommand
         {
             get;

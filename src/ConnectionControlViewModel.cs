@@ -33,7 +33,7 @@ namespace EvtaRix
 
         #region Decision event support
         public event EventHandler DecisionMade;
-        private void OnDecsionMade(EventArgs e)
+        private void OnDecisionMade(EventArgs e)
         {
             if (DecisionMade != null)
                 DecisionMade(this, e);
@@ -168,7 +168,7 @@ namespace EvtaRix
         /// </summary>
         public void DecisionExecute()
         {           
-            OnDecsionMade(new EventArgs());
+            OnDecisionMade(new EventArgs());
         }
 
         // Cancel dialog...

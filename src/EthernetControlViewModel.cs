@@ -13,7 +13,7 @@ namespace EvtaRix
     /// </summary>
     class EthernetControlViewModel : INotifyPropertyChanged
     {
-        #region C# Voodoo
+        #region INotifyPropertyChanged support
         public event PropertyChangedEventHandler PropertyChanged;
         void OnPropertyChanged(PropertyChangedEventArgs e)
         {
@@ -22,7 +22,7 @@ namespace EvtaRix
                 PropertyChanged(this, e);
             }
         }
-        #endregion C# Voodoo
+        #endregion INotifyPropertyChanged support
 
         #region EventHandling
 

@@ -14,7 +14,7 @@ namespace EvtaRix
     /// </summary>
     class SerialControlViewModel : INotifyPropertyChanged
     {
-        #region C# Voodoo
+        #region INotifyPropertyChanged support
         public event PropertyChangedEventHandler PropertyChanged;
         void OnPropertyChanged(PropertyChangedEventArgs e)
         {
@@ -23,7 +23,7 @@ namespace EvtaRix
                 PropertyChanged(this, e);
             }
         }
-        #endregion C# Voodoo
+        #endregion INotifyPropertyChanged support
 
         #region EventHandling
 

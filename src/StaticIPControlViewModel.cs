@@ -37,7 +37,7 @@ namespace EvtaRix
         }
         #endregion EventHandling
 
-        #region C# Voodoo
+        #region INotifyPropertyChanged support
         public event PropertyChangedEventHandler PropertyChanged;
         void OnPropertyChanged(PropertyChangedEventArgs e)
         {
@@ -46,7 +46,7 @@ namespace EvtaRix
                 PropertyChanged(this, e);
             }
         }
-        #endregion C# Voodoo
+        #endregion INotifyPropertyChanged support
         
         #region Commands
 
@@ -204,7 +204,7 @@ namespace EvtaRix
             String EmergencyZipPath = System.IO.Path.Combine(path, "lung_temp.zip");
 
             String tempFolderPath = System.IO.Path.Combine(path, "Zip Temp");
-            String mCFGPath = System.IO.Path.Combine(tempFolderPath, "WATTCP.CFG");
+            String cfgPath = System.IO.Path.Combine(tempFolderPath, "WATTCP.CFG");
             if (Directory.Exists(tempFolderPath))
             {
                 Directory.Delete(tempFolderPath, true);
@@ -216,19 +216,19 @@ namespace EvtaRix
 
             Directory.CreateDirectory(tempFolderPath);
             ZipFile.ExtractToDirectory(zipfilepath, tempFolderPath);
-            string IPSet = "";
+            string cfgText = "";
             // Captures the value after "my_ip=" up to the line end, whatever the line endings or order.
             Regex myIP = new Regex("my_ip=(?<currIP>[^\r\n]+)");
-            Match recp;
+            Match ipMatch;
             try
             {
-                using (StreamReader sr = new StreamReader(mCFGPath))
+                using (StreamReader sr = new StreamReader(cfgPath))
                 {
-                    IPSet = sr.ReadToEnd();
-                    recp = myIP.Match(IPSet);
-                    if (recp.Success)
+                    cfgText = sr.ReadToEnd();
+                    ipMatch = myIP.Match(cfgText);
+                    if (ipMatch.Success)
                     {
-                        currIP = recp.Groups["currIP"].Value;
+                        currIP = ipMatch.Groups["currIP"].Value;
                     }
                 }
             }
@@ -237,10 +237,10 @@ namespace EvtaRix
                 throw e;
             }
 
-            string text = System.IO.File.ReadAllText(mCFGPath);
+            string text = System.IO.File.ReadAllText(cfgPath);
             // Replace changes every occurrence of the old text, not just the first.
             text = text.Replace("my_ip=" + currIP, "my_ip=" + newIP);
-            System.IO.File.WriteAllText(mCFGPath, text);
+            System.IO.File.WriteAllText(cfgPath, text);
 
             // The new archive is built under the temporary name first, so lung.zip is deleted only
             // once a complete replacement exists.

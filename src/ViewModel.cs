@@ -12,7 +12,7 @@ namespace EvtaRix
     /// </summary>
     class ViewModel: INotifyPropertyChanged
     {
-        #region C# Voodoo
+        #region INotifyPropertyChanged support
         public event PropertyChangedEventHandler PropertyChanged;
         void OnPropertyChanged(PropertyChangedEventArgs e)
         {
@@ -21,7 +21,7 @@ namespace EvtaRix
                 PropertyChanged(this, e);
             }
         }
-        #endregion C# Voodoo
+        #endregion INotifyPropertyChanged support
 
         #region Content
 
